@@ -1,0 +1,57 @@
+using UnityEngine;
+
+/// <summary>
+/// Ciclo di gioco: mentre playGame e' 1 fa scendere una sfera ogni tempoSpawn secondi, porta il tempo di
+/// gioco in timerGenerale, accende l'avviso a tre anelli dal limite e chiama il game over al limite.
+/// </summary>
+public class ManageGamePlay : MonoBehaviour {
+
+	public GameObject pallina; //Prefab della sfera
+	public float tempoSpawn; //Secondi tra due sfere
+	public int maxAnelli; //Anelli a cui la partita e' persa
+	public ManageMenu rifManageMenu;
+	public ManageWarning rifWarning;
+
+	private float tempoDiGioco;
+	private float tempoUltimaPallina;
+
+	void Start () {
+		Salvataggio.control.Load();
+	}
+
+	void Update () {
+		//Solo mentre si gioca; in pausa il timeScale e' 0 e il tempo non passa
+		if (Salvataggio.control.playGame == 1) {
+			tempoDiGioco += Time.deltaTime;
+			tempoUltimaPallina += Time.deltaTime;
+
+			if (tempoUltimaPallina >= tempoSpawn) {
+				tempoUltimaPallina = 0;
+				// Salvato prima di istanziare: la sfera carica il salvataggio nello Start e poi legge il timer.
+				Salvataggio.control.timerGenerale = tempoDiGioco;
+				Salvataggio.control.Save();
+				Instantiate(pallina, transform.position, Quaternion.identity);
+			}
+
+			//A un tris dalla fine accendiamo l'avviso
+			if (Salvataggio.control.numeroDiAnelli >= maxAnelli - 3) {
+				rifWarning.StartWarningAnimation();
+			} else {
+				rifWarning.StopWarningAnimation();
+			}
+
+			// AttivaGameOver azzera playGame, e il ciclo si ferma.
+			if (Salvataggio.control.numeroDiAnelli >= maxAnelli) {
+				rifManageMenu.AttivaGameOver();
+			}
+		}
+	}
+
+	public void InizializzaVariabili() {
+		tempoDiGioco = 0;
+		tempoUltimaPallina = 0;
+		Salvataggio.control.timerGenerale = 0;
+		Salvataggio.control.Save();
+		rifWarning.StopWarningAnimation();
+	}
+}
