@@ -47,16 +47,12 @@ public class Scena {
 		return new Sprite { name = nome };
 	}
 
-	static Collider2D Cerchio(GameObject g, float raggio) {
-		var c = g.AddComponent<Collider2D>();
-		c.radius = raggio;
-		return c;
+	static void Cerchio(GameObject g, float raggio) {
+		g.AddComponent<Collider2D>().radius = raggio;
 	}
 
-	static DestroyByTimeTarget Effimero(GameObject g, float secondi) {
-		var d = g.AddComponent<DestroyByTimeTarget>();
-		d.timerTarget = secondi;
-		return d;
+	static void Effimero(GameObject g, float secondi) {
+		g.AddComponent<DestroyByTimeTarget>().timerTarget = secondi;
 	}
 
 	public Scena() {

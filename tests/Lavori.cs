@@ -105,13 +105,7 @@ public class Lavori : Prova {
 	[Fact]
 	public void UnTrisFaPuntiECombo() {
 		Esegui("start");
-		var terzo = Anello(false);
-		var blu = Anello(true);
-		var arancione = Anello(false);
-		Assert.Equal(new[] { 0, 1, 2 }, new[] { terzo.idAttuale, blu.idAttuale, arancione.idAttuale });
-		Tocca(terzo, blu);
-		Tocca(terzo, arancione);
-		Frame();
+		Assert.Equal(new[] { 0, 1, 2 }, Tris(0).Select(a => a.idAttuale));
 		Assert.Empty(Tutti<ManageAnelli1>());
 		Assert.Equal(1, S.combo);
 		Assert.Equal(0, S.numeroDiAnelli);
@@ -182,13 +176,7 @@ public class Lavori : Prova {
 	public void IlBottoneDelNucleoAllaComboQuattro() {
 		Esegui("start");
 		for (int k = 0; k < 4; k++) Anello(true);
-		var terzo = Anello(false);
-		var blu = Anello(true);
-		var arancione = Anello(false);
-		S.combo = 3;
-		Tocca(terzo, blu);
-		Tocca(terzo, arancione);
-		Frame();
+		Tris(3);
 		Assert.Equal(4, S.numeroDiAnelli);
 		Assert.Single(Tutti<ManageNucleoExplosion>());
 		Assert.NotNull(GameObject.FindGameObjectWithTag("KernelParticles"));

@@ -56,6 +56,16 @@ public abstract class Prova {
 		figlio.OnTriggerEnter2D(altro.GetComponent<Collider2D>());
 	}
 
+	// Un tris: il terzo anello (arancione) tocca l'anello blu e poi quello arancione piu' nuovi, con la combo data.
+	protected ManageAnelli1[] Tris(int combo) {
+		var anelli = new[] { Anello(false), Anello(true), Anello(false) };
+		S.combo = combo;
+		Tocca(anelli[0], anelli[1]);
+		Tocca(anelli[0], anelli[2]);
+		Frame();
+		return anelli;
+	}
+
 	protected static string Uscita(Action azione) {
 		var vecchia = Console.Out;
 		var scritta = new StringWriter();

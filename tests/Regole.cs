@@ -127,13 +127,7 @@ public class Regole : Prova {
 	[Fact]
 	public void CircleColliderOltreLaComboOttoNessunaEsplosione() {
 		Esegui("start");
-		var terzo = Anello(false);
-		var blu = Anello(true);
-		var arancione = Anello(false);
-		S.combo = 8;
-		Tocca(terzo, blu);
-		Tocca(terzo, arancione);
-		Frame();
+		Tris(8);
 		Assert.Empty(Tutti<ManageAnelli1>());
 		Assert.Equal(9, S.combo);
 		Assert.Empty(Tutti<DestroyByTime>());
