@@ -114,17 +114,20 @@ public class Scena {
 		nucleo.cerchiArancioni = Enumerable.Range(1, 5).Select(p => Anello("AnelloArancione" + p, "Circ2")).ToArray();
 		Cerchio(oggettoNucleo, 1);
 
-		// Prefab della sfera
-		var pallina = Asset("Pallina", "Blu");
-		var mp = pallina.AddComponent<ManagePallina>();
-		mp.mySprite = pallina.AddComponent<SpriteRenderer>();
-		mp.myTrail = pallina.AddComponent<TrailRenderer>();
-		mp.otherSprite = new[] { Immagine("PallinaBlu"), Immagine("PallinaArancione") };
-		mp.colorOfTrail = Enumerable.Range(0, 10).Select(k => k % 2 == 0 ? new Color(0, 0.1f * k, 1) : new Color(1, 0.1f * k, 0)).ToArray();
-		mp.speed = 3;
-		mp.radius = 0.5f;
-		mp.speedRadius = 2;
-		Cerchio(pallina, 0.1f);
+		// Prefab delle sfere, uno per pack, col tag blu del pack e i suoi due sprite
+		GameObject Pallina(int pack) {
+			var pallina = Asset("Pallina" + pack, pack == 1 ? "Blu" : "Blu" + pack);
+			var mp = pallina.AddComponent<ManagePallina>();
+			mp.mySprite = pallina.AddComponent<SpriteRenderer>();
+			mp.myTrail = pallina.AddComponent<TrailRenderer>();
+			mp.otherSprite = new[] { Immagine("PallinaBlu" + pack), Immagine("PallinaArancione" + pack) };
+			mp.colorOfTrail = Enumerable.Range(0, 10).Select(k => k % 2 == 0 ? new Color(0, 0.1f * k, 1) : new Color(1, 0.1f * k, 0)).ToArray();
+			mp.speed = 3;
+			mp.radius = 0.5f;
+			mp.speedRadius = 2;
+			Cerchio(pallina, 0.1f);
+			return pallina;
+		}
 
 		// Menu e schermate
 		var oggettoMenu = Oggetto("ManageMenu", tag: "ManageMenu");
@@ -188,7 +191,7 @@ public class Scena {
 		var oggettoGamePlay = Oggetto("GamePlay");
 		oggettoGamePlay.transform.position = new Vector3(0, 6, 0);
 		var gamePlay = oggettoGamePlay.AddComponent<ManageGamePlay>();
-		gamePlay.pallina = pallina;
+		gamePlay.pallina = Enumerable.Range(1, 5).Select(Pallina).ToArray();
 		gamePlay.tempoSpawn = 3;
 		gamePlay.maxAnelli = 8;
 		gamePlay.rifManageMenu = menu;

@@ -1,12 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// Ciclo di gioco: mentre playGame e' 1 fa scendere una sfera ogni tempoSpawn secondi, porta il tempo di
-/// gioco in timerGenerale, accende l'avviso a tre anelli dal limite e chiama il game over al limite.
+/// Ciclo di gioco: mentre playGame e' 1 fa scendere una sfera del pack equipaggiato ogni tempoSpawn secondi,
+/// porta il tempo di gioco in timerGenerale, accende l'avviso a tre anelli dal limite e chiama il game over al limite.
 /// </summary>
 public class ManageGamePlay : MonoBehaviour {
 
-	public GameObject pallina; //Prefab della sfera
+	public GameObject[] pallina; //Prefab delle sfere dei pack da 1 a 5
 	public float tempoSpawn; //Secondi tra due sfere
 	public int maxAnelli; //Anelli a cui la partita e' persa
 	public ManageMenu rifManageMenu;
@@ -30,7 +30,10 @@ public class ManageGamePlay : MonoBehaviour {
 				// Salvato prima di istanziare: la sfera carica il salvataggio nello Start e poi legge il timer.
 				Salvataggio.control.timerGenerale = tempoDiGioco;
 				Salvataggio.control.Save();
-				Instantiate(pallina, transform.position, Quaternion.identity);
+				// La sfera del pack a 2 (se piu' d'uno, l'ultimo, come leggono ManagePallina e ManageNucleo); il pack 1 se nessuno.
+				int[] pack = { Salvataggio.control.cerchioPack1, Salvataggio.control.cerchioPack2, Salvataggio.control.cerchioPack3, Salvataggio.control.cerchioPack4, Salvataggio.control.cerchioPack5 };
+				int equipaggiato = System.Array.LastIndexOf(pack, 2);
+				Instantiate(pallina[equipaggiato >= 0 ? equipaggiato : 0], transform.position, Quaternion.identity);
 			}
 
 			//A un tris dalla fine accendiamo l'avviso

@@ -100,6 +100,9 @@ public class Lavori : Prova {
 		Assert.Equal("Circ1", anello.gameObject.tag);
 		Assert.Equal(0, anello.idAttuale);
 		Assert.Equal(1, S.numeroDiAnelli);
+		Esegui("wait 3");
+		Assert.Equal(new[] { "AnelloBlu2(Clone)", "AnelloArancione2(Clone)" }, Tutti<ManageAnelli1>().Select(a => a.name));
+		Assert.Empty(Tutti<ManagePallina>());
 	}
 
 	[Fact]
