@@ -17,6 +17,11 @@ public class ManageGamePlay : MonoBehaviour {
 
 	void Start () {
 		Salvataggio.control.Load();
+		//All'avvio la scena non ha partita, anelli ne' sfere: la partita rimasta nel salvataggio si azzera come fa Home
+		rifManageMenu.InizializzaVariabiliSalvataggio();
+		Salvataggio.control.pausaAttiva = 0;
+		Salvataggio.control.respawnDestry = 0;
+		Salvataggio.control.Save();
 	}
 
 	void Update () {

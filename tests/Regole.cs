@@ -148,4 +148,21 @@ public class Regole : Prova {
 		Assert.Equal("0", scena.menu.scores[0].text);
 		Assert.Empty(Tutti<ManagePallina>());
 	}
+
+	[Fact]
+	public void GamePlayUnAvvioNonRiprendeLaPartitaLasciataInPausa() {
+		S.playGame = 1;
+		S.numeroDiAnelli = 3;
+		S.pausaAttiva = 1;
+		Riavvia();
+		Esegui("wait 4");
+		Assert.Empty(Tutti<ManagePallina>());
+		Esegui("start", "wait 3.1");
+		var pallina = Tutti<ManagePallina>().Single();
+		var colore = pallina.gameObject.tag;
+		Esegui("tap");
+		Assert.NotEqual(colore, pallina.gameObject.tag);
+		Esegui("wait 3");
+		Assert.Equal(0, Tutti<ManageAnelli1>().Single().idAttuale);
+	}
 }
