@@ -8,8 +8,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// La parte dell'host: costruisce in codice la scena del gioco con gli script di src/, imposta i campi
-/// dell'Inspector, esegue i frame da 1/60 s e traduce i comandi scritti in tocchi e clic sui bottoni.
-/// La usano l'avvio e i test.
+/// dell'Inspector, esegue i frame da 1/60 s e traduce i comandi scritti in tocchi, clic sui bottoni e contatti
+/// tra anelli. La usano l'avvio e i test.
 /// </summary>
 public class Scena {
 
@@ -274,6 +274,17 @@ public class Scena {
 				break;
 			case "leaderboard": gameCenter.ShowLeaderBoards(); break;
 			case "submit": gameCenter.ScoreSubmit(); break;
+			case "hit":
+				// Il contatto che il motore darebbe tra il collider interno (il figlio CircleCollider) dell'anello A e l'anello B.
+				var anelli = InScena<ManageAnelli1>().ToList();
+				if (!numero || parole.Length < 3 || !int.TryParse(parole[2], out int m)) return "hit needs two ring ids";
+				if (n == m) return "hit needs two different rings";
+				var primo = anelli.FirstOrDefault(a => a.idAttuale == n);
+				var secondo = anelli.FirstOrDefault(a => a.idAttuale == m);
+				if (primo == null || secondo == null) return "no ring with id " + (primo == null ? n : m);
+				InScena<CircleCollider>().First(c => c.transform.parent == primo.transform).OnTriggerEnter2D(secondo.GetComponent<Collider2D>());
+				break;
+			case "dismiss": video.DisattivaWait(); break;
 			case "kernel":
 				var kernel = InScena<ManageNucleoExplosion>().FirstOrDefault();
 				if (kernel == null) return "no kernel button on screen";

@@ -277,6 +277,8 @@ public class Lavori : Prova {
 		Esegui("watch skipped");
 		Assert.Equal(10, S.cristalli);
 		Assert.Equal("Loading...", scena.video.wait.text);
+		Esegui("dismiss");
+		Assert.Equal("", scena.video.wait.text);
 		Esegui("watch failed");
 		Assert.Equal(10, S.cristalli);
 		Esegui("ad", "watch");

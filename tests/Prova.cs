@@ -50,19 +50,11 @@ public abstract class Prova {
 		return anello.GetComponent<ManageAnelli1>();
 	}
 
-	// Il contatto che il motore darebbe tra il figlio CircleCollider di un anello e un altro anello.
-	protected static void Tocca(ManageAnelli1 anello, ManageAnelli1 altro) {
-		var figlio = Tutti<CircleCollider>().First(c => c.transform.parent == anello.transform);
-		figlio.OnTriggerEnter2D(altro.GetComponent<Collider2D>());
-	}
-
 	// Un tris: il terzo anello (arancione) tocca l'anello blu e poi quello arancione piu' nuovi, con la combo data.
 	protected ManageAnelli1[] Tris(int combo) {
 		var anelli = new[] { Anello(false), Anello(true), Anello(false) };
 		S.combo = combo;
-		Tocca(anelli[0], anelli[1]);
-		Tocca(anelli[0], anelli[2]);
-		Frame();
+		Esegui($"hit {anelli[0].idAttuale} {anelli[1].idAttuale}", $"hit {anelli[0].idAttuale} {anelli[2].idAttuale}");
 		return anelli;
 	}
 

@@ -114,12 +114,10 @@ public class Regole : Prova {
 	[Fact]
 	public void CircleColliderIdDiversiNonFannoNulla() {
 		Esegui("start");
-		var blu = Anello(true);
-		var arancione = Anello(false);
-		var terzo = Anello(false);
-		Tocca(terzo, blu);
-		Tocca(blu, arancione);
-		Frame();
+		Anello(true);
+		Anello(false);
+		Anello(false);
+		Esegui("hit 2 0", "hit 0 1");
 		Assert.Equal(3, Tutti<ManageAnelli1>().Length);
 		Assert.Equal(0, S.combo);
 	}
