@@ -134,7 +134,6 @@ public class Scena {
 		menu = oggettoMenu.AddComponent<ManageMenu>();
 		menu.canvasMenu = Oggetto("CanvasMenu");
 		menu.highScore = Testo("HighScore", menu.canvasMenu);
-		menu.bottoneContinua = Oggetto("BottoneContinua", menu.canvasMenu);
 		menu.moneteGratis = Serie("MoneteGratis", 4, menu.canvasMenu, true);
 		menu.popUpIniziale = Oggetto("PopUpIniziale", menu.canvasMenu);
 		menu.otherGames = Oggetto("OtherGames", menu.canvasMenu);
@@ -142,8 +141,10 @@ public class Scena {
 		Oggetto("Decorazione", menu.canvasMenu).AddComponent<DemoReactivator>();
 
 		menu.gameOver = Oggetto("GameOver");
+		// Sulla schermata di game over, che fa anche da pausa, Continua e Riprendi si danno il cambio.
+		menu.bottoneContinua = Oggetto("BottoneContinua", menu.gameOver);
 		menu.bottoneRiprendi = Oggetto("BottoneRiprendi", menu.gameOver);
-		menu.continueAds = Oggetto("ContinueAds", menu.gameOver);
+		menu.continueAds = Oggetto("ContinueAds", menu.bottoneContinua);
 		menu.scores = new[] { Testo("Score", menu.gameOver), Testo("Best", menu.gameOver) };
 
 		menu.distruttore = Oggetto("Distruttore", tag: "Distruttore");
@@ -243,11 +244,7 @@ public class Scena {
 				menu.continueAds.SetActive(false);
 				break;
 			case "shop": if (!numero) return "shop needs 0 or 1"; menu.Shop(n); break;
-			case "buy":
-				if (!numero) return "buy needs an item number";
-				negozio.Compra(n);
-				negozio.AggiornaDiamanti();
-				break;
+			case "buy": if (!numero) return "buy needs an item number"; negozio.Compra(n); break;
 			case "equip": if (!numero) return "equip needs an item number"; negozio.Equipaggia(n); break;
 			case "coin":
 				if (!numero || n < 1 || n > 4) return "coin needs 1, 2, 3 or 4";

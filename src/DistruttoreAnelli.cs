@@ -35,9 +35,10 @@ public class DistruttoreAnelli : MonoBehaviour {
 			Destroy (this.gameObject);
 		}
 
-		// Moves right 0.1 units per frame until three rings are hit or respawnDestry is nonzero.
+		// Moves right 0.1 units per 1/60 s frame, at any frame rate, until three rings are hit or
+		// respawnDestry is nonzero.
 		if (countCollision < 3 && Salvataggio.control.respawnDestry == 0) {
-			gameObject.transform.position += new Vector3 (0.1f, 0, 0);
+			gameObject.transform.position += new Vector3 (0.1f * 60 * Time.deltaTime, 0, 0);
 		}
 		// Once past x = 0, the sweep ends and the sweeper is parked at (10, 10) until the
 		// one-second removal.

@@ -175,9 +175,14 @@ public class ManageMenu : MonoBehaviour
         //Disabilitiamo la schermata di GameOver e attiviamo quella del Menu
         gameOver.SetActive(false);
         canvasMenu.SetActive(true);
+        //Se si arriva dalla pausa rimettiamo continua al posto di riprendi
+        bottoneContinua.SetActive(true);
+        bottoneRiprendi.SetActive(false);
 
         //Controlliamo sempre se esiste un nuovo HighScore
         HighScore();
+        //Anche il testo del record nella lingua scelta mostra il nuovo valore
+        AggiornaLingue();
 
         //Trasformiamo il punteggio ottenuto in cristalli da mostare nello shop nella schermata del menu
         Salvataggio.control.cristalli += Salvataggio.control.score;
@@ -287,6 +292,8 @@ public class ManageMenu : MonoBehaviour
         //Disattiviamo il canvas gameover e il pulsante di riprendi
         gameOver.SetActive(false);
         bottoneRiprendi.SetActive(false);
+        //Riaccendiamo il bottone continua spento dalla pausa
+        bottoneContinua.SetActive(true);
     }
 
     public void Shop(int i)

@@ -65,9 +65,8 @@ public class ManagePallina : MonoBehaviour {
 
     void Update() {
 
-        // Only the first touch counts. isTouchableArea keeps its last value until a later tap
-        // either hits something or misses everything. A hit on a collider other than "Quad" leaves
-        // it unchanged.
+        // Only the first touch counts. Each tap that begins sets isTouchableArea: true on the
+        // "Quad" collider, false on any other collider or on none.
         if (Input.touchCount > 0) {
             Touch touch = Input.GetTouch(0);
             if (touch.phase == TouchPhase.Began) {
@@ -80,6 +79,8 @@ public class ManagePallina : MonoBehaviour {
                         if (hit.collider.name == "Quad") {
                             Debug.Log("Name Collider Touched: " + hit.collider.name);
                             isTouchableArea = true;
+                        } else {
+                            isTouchableArea = false;
                         }
                     }
                 } else {
@@ -199,9 +200,9 @@ public class ManagePallina : MonoBehaviour {
 	}
 
     public void ManageMovimento() {
-        // The rotation angle is per frame and does not depend on deltaTime. At speed 4 it is 4
-        // degrees each frame, so the orbit speed follows the frame rate.
-        transform.RotateAround(target.transform.position, asseZ, speed * randomDirection);
+        // speed is in degrees per 1/60 s frame, scaled by deltaTime. At speed 4 the ball turns 240
+        // degrees a second at any frame rate, and stands still while timeScale is 0.
+        transform.RotateAround(target.transform.position, asseZ, speed * randomDirection * 60 * Time.deltaTime);
         // This is the point on the circle of the given radius around the target, along the current
         // direction. MoveTowards eases the ball toward it at speedRadius units per second instead
         // of snapping.

@@ -32,6 +32,12 @@ public class ManageShop : MonoBehaviour {
 		BottoniEquip();
 
 	}
+
+	// Crystals can change while the shop is closed (games, free coins, the video), so each opening
+	// shows the balance again.
+	void OnEnable () {
+		AggiornaDiamanti();
+	}
 	
 
 	void Update () {
@@ -228,8 +234,9 @@ public class ManageShop : MonoBehaviour {
 			compra.Play();
 
 		}
-		// This extra save always runs, even when nothing was bought.
+		// This extra save always runs, even when nothing was bought. The balance shown follows it.
 		Salvataggio.control.Save();
+		AggiornaDiamanti();
 	}
 	
 	/// <summary>

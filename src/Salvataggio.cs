@@ -149,7 +149,8 @@ public class Salvataggio : MonoBehaviour {
 			BinaryFormatter bf = new BinaryFormatter();
 			// The binder limits which types deserialization may create.
 			bf.Binder = new PlayerDataBinder();
-			FileStream file = File.Open (Application.persistentDataPath + "/playerData.dat", FileMode.Open);
+			// using closes the file also when Deserialize throws.
+			using FileStream file = File.Open (Application.persistentDataPath + "/playerData.dat", FileMode.Open);
 			PlayerData data = (PlayerData)bf.Deserialize (file);
 			file.Close();
 

@@ -71,7 +71,12 @@ public class Lavori : Prova {
 		Assert.False(pallina.posizionamentoEAvvicinamento);
 		Esegui("wait 1.2");
 		Assert.True(pallina.posizionamentoEAvvicinamento);
-		Esegui("wait 1.5");
+		// In pausa la sfera non gira.
+		Esegui("pause");
+		var posizione = pallina.transform.position;
+		Esegui("wait 1");
+		Assert.Equal(posizione, pallina.transform.position);
+		Esegui("resume", "wait 1.5");
 		Assert.DoesNotContain(pallina.gameObject, Motore.scena);
 		Assert.Single(Tutti<ManageAnelli1>());
 	}
@@ -134,9 +139,14 @@ public class Lavori : Prova {
 		Esegui("resume");
 		Assert.Equal(1, Time.timeScale);
 		Assert.False(scena.menu.gameOver.activeSelf || scena.menu.bottoneRiprendi.activeSelf);
+		Assert.True(scena.menu.bottoneContinua.activeSelf);
 		Assert.Equal(0, S.pausaAttiva);
 		Esegui("wait 3.1");
 		Assert.Single(Tutti<ManagePallina>());
+		// Home dalla pausa: il prossimo game over offre di nuovo continua, non riprendi.
+		Esegui("pause", "home");
+		Assert.True(scena.menu.bottoneContinua.activeSelf);
+		Assert.False(scena.menu.bottoneRiprendi.activeSelf);
 	}
 
 	[Fact]
@@ -204,6 +214,7 @@ public class Lavori : Prova {
 		Assert.Empty(Tutti<ManagePallina>());
 		Assert.Equal(7, S.highScore);
 		Assert.Equal("HighScore: 7", scena.menu.highScore.text);
+		Assert.Equal("highscore: 7", scena.menu.testo[0].text);
 		Assert.Equal(7, S.cristalli);
 		Assert.Equal(new[] { 0, 0, 0, 0 }, new[] { S.score, S.combo, S.numeroDiAnelli, S.playGame });
 		Assert.Equal(0, S.timerGenerale);
@@ -244,6 +255,8 @@ public class Lavori : Prova {
 		Assert.True(scena.negozio.checkEquip[1].activeSelf);
 		Esegui("shop 1");
 		Assert.False(scena.menu.shop.activeSelf);
+		Esegui("coin 4", "shop 0");
+		Assert.Equal("300", scena.negozio.aggiornaDiamanti.text);
 	}
 
 	[Fact]

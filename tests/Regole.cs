@@ -133,6 +133,16 @@ public class Regole : Prova {
 	}
 
 	[Fact]
+	public void DistruttoreAnelliPassaLoZeroAncheATrentaFrameAlSecondo() {
+		Esegui("start");
+		Tris(3);
+		Esegui("kernel");
+		var distruttore = Tutti<DistruttoreAnelli>().Single();
+		for (int k = 0; k < 25; k++) Motore.Frame(1 / 30f);
+		Assert.Equal(10, distruttore.transform.position.x);
+	}
+
+	[Fact]
 	public void GamePlayFermoFuoriPartitaEUnSoloGameOver() {
 		Esegui("wait 4");
 		Assert.Empty(Tutti<ManagePallina>());
