@@ -33,12 +33,12 @@ public class CircleCollider : MonoBehaviour {
 
 		// A Circ1 ring is removed only when its id equals the saved ring count minus 2. Other ids
 		// pass through untouched.
-		if (col.gameObject.tag == "Circ1" && ((col).GetComponent<ManageAnelli1> ().idAttuale == Salvataggio.control.numeroDiAnelli-2)) {
+		if (col.gameObject.tag == "Circ1" && (col.GetComponent<ManageAnelli1> ().idAttuale == Salvataggio.control.numeroDiAnelli-2)) {
 			Destroy (col.gameObject);
 			Debug.Log("Circ1 distrutto");
 			Salvataggio.control.Save();
 		}
-		else if(col.gameObject.tag == "Circ2" && ((col).GetComponent<ManageAnelli1> ().idAttuale == Salvataggio.control.numeroDiAnelli-1)) {
+		else if(col.gameObject.tag == "Circ2" && (col.GetComponent<ManageAnelli1> ().idAttuale == Salvataggio.control.numeroDiAnelli-1)) {
 			Debug.Log("Circ2 e Circ3 distrutti");
 			Salvataggio.control.Save();
 			Destroy (col.gameObject);

@@ -147,8 +147,8 @@ public class GamecenterGravityTris : MonoBehaviour
 		GameCenterManager.ShowLeaderboard (GavityTris);
 	}
 	public void ScoreSubmit() {
-		// Submits the saved high score, cast to long, to the GravityTris board.
-		GameCenterManager.ReportScore((long)Salvataggio.control.highScore, GavityTris, 0);
+		// Submits the saved high score to the leaderboard.
+		GameCenterManager.ReportScore(Salvataggio.control.highScore, GavityTris, 0);
 
 	}
 
