@@ -15,7 +15,7 @@ public class ManageShop : MonoBehaviour {
 
 	public GameObject[] bottoneEquip;
 
-	public ManageMenu rifPalline;
+	public ManageMenu rifManageMenu;
 
 	public GameObject[] checkEquip;
 
@@ -27,7 +27,7 @@ public class ManageShop : MonoBehaviour {
 
 		AggiornaDiamanti();
 
-		rifPalline = GameObject.FindGameObjectWithTag("ManageMenu").GetComponent<ManageMenu>();
+		rifManageMenu = GameObject.FindGameObjectWithTag("ManageMenu").GetComponent<ManageMenu>();
 
 		BottoniEquip();
 
